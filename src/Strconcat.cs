@@ -8,11 +8,10 @@ using Microsoft.SqlServer.Server;
 namespace Drarenor.SqlUtils {
 
     /// <summary>
-    /// Serialized state is capped at 8000 bytes, so grouping many or long values can make the query
-    /// fail.
+    /// Serialized state may grow to 2 GB, so large groups don't make the query fail.
     /// </summary>
     [Serializable]
-    [SqlUserDefinedAggregate(Format.UserDefined /* binary serialized */, MaxByteSize = 8000)]
+    [SqlUserDefinedAggregate(Format.UserDefined /* binary serialized */, MaxByteSize = -1)]
     [SuppressMessage("Microsoft.Design", "CA1036:OverrideMethodsOnComparableTypes", Justification = "this isn't a normal type; its for use in SQL server only.")]
     [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Strconcat", Justification = "matching naming of SQL built in functions")]
     public struct Strconcat : IBinarySerialize {
