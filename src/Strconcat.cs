@@ -25,7 +25,7 @@ namespace Drarenor.SqlUtils {
         public void Read(BinaryReader r) {
             int n = r.ReadInt32();
             _values = new List<string>(n);
-            for (int i = 0; i <= n - 1; i++) { _values.Add(r.ReadString()); }
+            for (int i = 0; i < n; i++) { _values.Add(r.ReadString()); }
         }
 
         public void Write(BinaryWriter w) { w.Write(_values.Count); foreach (string s in _values) { w.Write(s); } }
